@@ -1,0 +1,68 @@
+using System;
+using System.Reflection;
+
+namespace EmitToolbox.Framework;
+
+/// <summary>
+/// Typed view over the untyped base: the constraint TBuilder : TMetadata lets the builder be read
+/// back as the metadata type without a separate lookup.
+/// </summary>
+public abstract class DynamicFunction<TBuilder, TMetadata> : DynamicFunction
+    where TBuilder : TMetadata
+    where TMetadata : MethodBase
+{
+    [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+    private readonly Func<Type, MethodBase> searchMethod;
+    [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+    private readonly Action<System.Reflection.Emit.CustomAttributeBuilder> markAttribute;
+
+    protected DynamicFunction(
+        TBuilder builder,
+        Func<Type, MethodBase> delegateSearchMethod,
+        Action<System.Reflection.Emit.CustomAttributeBuilder> delegateMarkAttribute)
+        : base(builder)
+    {
+        // Lookup and attribute marking are supplied as delegates, so this class works for any
+        // builder kind without knowing its API.
+        searchMethod = delegateSearchMethod;
+        markAttribute = delegateMarkAttribute;
+        Builder = builder;
+    }
+
+    /// <summary>
+    /// Hides the base property with the typed builder; the base receives the same instance through
+    /// its constructor.
+    /// </summary>
+    public new TBuilder Builder { get; }
+    /// <summary>
+    /// The cast holds because the base was given the builder, which derives from TMetadata.
+    /// </summary>
+    public new TMetadata BuildingMethod => (TMetadata)base.BuildingMethod;
+    protected override MethodBase SearchBuiltMethod(Type type) => searchMethod.Invoke(type);
+
+    public override DynamicFunction MarkAttribute(System.Reflection.Emit.CustomAttributeBuilder attributeBuilder)
+    {
+        markAttribute(attributeBuilder);
+        // Returns this so attribute calls can be chained.
+        return this;
+    }
+}
+
+public class DynamicFunction<TMethodBuilder, TMethodMetadata, TReturnDelegate>
+    : DynamicFunction<TMethodBuilder, TMethodMetadata>
+    where TMethodBuilder : TMethodMetadata
+    where TMethodMetadata : MethodBase
+    where TReturnDelegate : Delegate
+{
+    public TReturnDelegate Return { get; }
+
+    internal DynamicFunction(
+        TMethodBuilder builder,
+        Func<Type, MethodBase> delegateSearchMethod,
+        Action<System.Reflection.Emit.CustomAttributeBuilder> delegateMarkAttribute,
+        TReturnDelegate delegateReturnResult)
+        : base(builder, delegateSearchMethod, delegateMarkAttribute)
+    {
+        Return = delegateReturnResult;
+    }
+}

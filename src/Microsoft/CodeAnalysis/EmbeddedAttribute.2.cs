@@ -1,0 +1,10 @@
+namespace Microsoft.CodeAnalysis
+{
+    /// <summary>
+    ///   Specifies that a type has been synthesized.
+    /// </summary>
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal sealed class EmbeddedAttribute : System.Attribute
+    {
+    }
+}
