@@ -3,6 +3,34 @@ using System.Reflection;
 
 namespace EmitToolbox.Framework;
 
+public abstract class DynamicFunction : IAttributeMarker<DynamicFunction>
+{
+    protected DynamicFunction(MethodBase builder)
+    {
+        Builder = builder;
+    }
+
+    public MethodBase Builder { get; }
+
+    /// <summary>
+    /// Supplied by the creator, since a MethodBuilder cannot list its parameters before its type is created.
+    /// </summary>
+    public required Type[] ParameterTypes { get; init; }
+
+    public required Type ReturnType { get; init; }
+
+    /// <summary>
+    /// A builder cannot be invoked, so once its declaring type is created the built method is looked up instead.
+    /// </summary>
+    public MethodBase BuildingMethod => Builder.DeclaringType is System.Reflection.Emit.TypeBuilder type && type.IsCreated()
+        ? SearchBuiltMethod(type.CreateType())
+        : Builder;
+
+    protected abstract MethodBase SearchBuiltMethod(Type type);
+
+    public abstract DynamicFunction MarkAttribute(System.Reflection.Emit.CustomAttributeBuilder attributeBuilder);
+}
+
 /// <summary>
 /// Typed view over the untyped base: the constraint TBuilder : TMetadata lets the builder be read
 /// back as the metadata type without a separate lookup.

@@ -4,7 +4,7 @@ namespace Microsoft.CodeAnalysis
     ///   Specifies that a type has been synthesized.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    internal sealed class EmbeddedAttribute : System.Attribute
+    internal sealed partial class EmbeddedAttribute : System.Attribute
     {
     }
 }

@@ -7,6 +7,6 @@ namespace Microsoft.CodeAnalysis;
 /// <summary>
 /// Indicates that the specified symbol was synthesized by the compiler.
 /// </summary>
-internal sealed class EmbeddedAttribute : Attribute
+internal sealed partial class EmbeddedAttribute : Attribute
 {
 }
