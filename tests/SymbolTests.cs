@@ -13,7 +13,7 @@ public class SymbolTests
     {
         var method = new DynamicMethod("Identity", typeof(int), [typeof(int)]);
         var code = method.GetILGenerator();
-        new Argument(0).AsSymbol<Span<byte>>().EmitLoad(code);
+        new Instruction(OpCodes.Ldarg_0).AsSymbol<Span<byte>>().EmitLoad(code);
         code.Emit(OpCodes.Ret);
 
         Assert.Equal(42, method.Invoke(null, [42]));
@@ -21,16 +21,16 @@ public class SymbolTests
 }
 
 /// <summary>
-/// Loads an argument of the method being emitted.
+/// Loads a value with one instruction, such as an argument or a constant.
 /// </summary>
-public class Argument : ISymbol
+public class Instruction : ISymbol
 {
-    private readonly short _index;
+    private readonly OpCode _opCode;
 
-    public Argument(short index)
+    public Instruction(OpCode opCode)
     {
-        _index = index;
+        _opCode = opCode;
     }
 
-    public void EmitLoad(ILGenerator code) => code.Emit(OpCodes.Ldarg, _index);
+    public void EmitLoad(ILGenerator code) => code.Emit(_opCode);
 }
