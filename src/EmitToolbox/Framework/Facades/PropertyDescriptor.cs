@@ -29,12 +29,12 @@ public readonly struct PropertyDescriptor<TTarget>
         property =>
         {
             var getter = property.GetMethod;
-            return getter is null ? default : new MethodDescriptor<TTarget>(getter);
+            return getter is null ? default(MethodDescriptor<TTarget>?) : new MethodDescriptor<TTarget>(getter);
         },
         builder =>
         {
             var getter = builder.Getter;
-            return getter is null ? default : new MethodDescriptor<TTarget>(getter);
+            return getter is null ? default(MethodDescriptor<TTarget>?) : new MethodDescriptor<TTarget>(getter);
         });
 
     /// <summary>
@@ -44,12 +44,12 @@ public readonly struct PropertyDescriptor<TTarget>
         property =>
         {
             var setter = property.SetMethod;
-            return setter is null ? default : new MethodDescriptor<TTarget>(setter);
+            return setter is null ? default(MethodDescriptor<TTarget>?) : new MethodDescriptor<TTarget>(setter);
         },
         builder =>
         {
             var setter = builder.Setter;
-            return setter is null ? default : new MethodDescriptor<TTarget>(setter);
+            return setter is null ? default(MethodDescriptor<TTarget>?) : new MethodDescriptor<TTarget>(setter);
         });
 
     public static implicit operator PropertyDescriptor<TTarget>(System.Reflection.PropertyInfo property) => new(property);
