@@ -40,9 +40,9 @@ public abstract class DynamicFunction<TBuilder, TMetadata> : DynamicFunction
     where TMetadata : MethodBase
 {
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-    private readonly Func<Type, MethodBase> searchMethod;
+    private readonly Func<Type, MethodBase> _searchMethod;
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-    private readonly Action<System.Reflection.Emit.CustomAttributeBuilder> markAttribute;
+    private readonly Action<System.Reflection.Emit.CustomAttributeBuilder> _markAttribute;
 
     protected DynamicFunction(
         TBuilder builder,
@@ -52,8 +52,8 @@ public abstract class DynamicFunction<TBuilder, TMetadata> : DynamicFunction
     {
         // Lookup and attribute marking are supplied as delegates, so this class works for any
         // builder kind without knowing its API.
-        searchMethod = delegateSearchMethod;
-        markAttribute = delegateMarkAttribute;
+        _searchMethod = delegateSearchMethod;
+        _markAttribute = delegateMarkAttribute;
         Builder = builder;
     }
 
@@ -66,11 +66,11 @@ public abstract class DynamicFunction<TBuilder, TMetadata> : DynamicFunction
     /// The cast holds because the base was given the builder, which derives from TMetadata.
     /// </summary>
     public new TMetadata BuildingMethod => (TMetadata)base.BuildingMethod;
-    protected override MethodBase SearchBuiltMethod(Type type) => searchMethod.Invoke(type);
+    protected override MethodBase SearchBuiltMethod(Type type) => _searchMethod.Invoke(type);
 
     public override DynamicFunction MarkAttribute(System.Reflection.Emit.CustomAttributeBuilder attributeBuilder)
     {
-        markAttribute(attributeBuilder);
+        _markAttribute(attributeBuilder);
         // Returns this so attribute calls can be chained.
         return this;
     }
